@@ -1,5 +1,5 @@
 using System.Windows;
-using C2S_DataModel; 
+using Communication;
 
 
 namespace Torrimex

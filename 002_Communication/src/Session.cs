@@ -114,14 +114,7 @@ namespace Communication
                 }
                 else
                 {
-                    if (Keep_Alive != null)
-                    {
-                        Keep_Alive.Stop();
-                        Keep_Alive.Dispose();
-                        // Clearing the field makes a later stop a no-op and lets the next
-                        // successful sign-in start a fresh timer.
-                        Keep_Alive = null;
-                    }
+                    KeepAliveStop();
                 }
             }
 
@@ -158,12 +151,7 @@ namespace Communication
             finally
             {
                 // Stops the keep-alive whether or not the sign-out request reached the server.
-                if (Keep_Alive != null)
-                {
-                    Keep_Alive.Stop();
-                    Keep_Alive.Dispose();
-                    Keep_Alive = null;
-                }
+                KeepAliveStop();
             }
 
             return output;
