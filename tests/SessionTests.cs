@@ -13,7 +13,7 @@ namespace Tests
     /// <summary>Class Session against the portal stand-in, started on a free loopback port.</summary>
     public class SessionTests : IAsyncLifetime
     {
-        private readonly PortalServer portal = new PortalServer(0, new[] { "alice:secret" });
+        private readonly PortalServer portal = new PortalServer(0, new[] { "alice:secret", "b+b:p&ss+1%" });
 
         public Task InitializeAsync() => portal.StartAsync();
 
@@ -51,6 +51,13 @@ namespace Tests
             Assert.Equal("alice is signed out.", session.Logout());
             Assert.Null(KeepAlive(session));
             Assert.Equal("alice is not signed in.", session.Send_KeepAlive());
+
+            // Form-reserved characters in the user name and password reach the portal as typed.
+            session.Username = "b+b";
+            session.Passwd = "p&ss+1%";
+            Assert.DoesNotContain("failed", session.Login());
+            Assert.Equal("b+b is signed in.", session.Send_KeepAlive());
+            Assert.Equal("b+b is signed out.", session.Logout());
         }
 
         [Fact]

@@ -39,7 +39,7 @@ namespace Torrimex
             InitializeComponent();
             // Call to the Minimize to tray method. 
             MinToTray.Enable(this, Torrimex.Resources.Ico_Resource.Torrimex_logo);
-            Keep_Alive.AutoReset = true; Keep_Alive.Enabled = true; Keep_Alive.Interval = 300000; Keep_Alive.Elapsed += new System.Timers.ElapsedEventHandler(Keep_Alive_Elapsed);
+            Keep_Alive.AutoReset = true; Keep_Alive.Enabled = false; Keep_Alive.Interval = 300000; Keep_Alive.Elapsed += new System.Timers.ElapsedEventHandler(Keep_Alive_Elapsed);
         }
 
         // The elapsed event of the keep alive timer 
@@ -361,6 +361,8 @@ namespace Torrimex
             // Handle all the exceptions here.
             if (errorCondition != "")
             {                
+                // Drop the values set above so that only a full save changes the settings.
+                Torrimex.Properties.Settings.Default.Reload();
                 this.ShowErrorSlider(errorCondition);
             }
             else

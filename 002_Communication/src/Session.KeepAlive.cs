@@ -43,7 +43,7 @@ namespace Communication
         /// </summary>
         public String Send_KeepAlive()
         {
-            String data = String.Format("alive=y&un={0}", Username);
+            String data = String.Format("alive=y&un={0}", Uri.EscapeDataString(Username ?? ""));
             try
             {
                 using (WebClient wc = new WebClient())

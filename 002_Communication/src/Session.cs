@@ -67,7 +67,7 @@ namespace Communication
         {
             String output = "Not Able To Connect To Server";
             bool flag = false;
-            String data = String.Format("auth_user={0}&auth_pass={1}&accept=Login+%3E%3E", Username, Passwd);
+            String data = String.Format("auth_user={0}&auth_pass={1}&accept=Login+%3E%3E", Uri.EscapeDataString(Username ?? ""), Uri.EscapeDataString(Passwd ?? ""));
             try
             {
                 using (WebClient wc = new WebClient())
@@ -124,7 +124,7 @@ namespace Communication
         public String Logout()
         {
             String output = "Not Able To Connect To Server";
-            String data = String.Format("logout_id={0}&logout=Logout", Username);
+            String data = String.Format("logout_id={0}&logout=Logout", Uri.EscapeDataString(Username ?? ""));
             try
             {
                 using (WebClient wc = new WebClient())
