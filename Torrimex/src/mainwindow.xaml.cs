@@ -184,7 +184,7 @@ namespace Torrimex
                     client.Headers[HttpRequestHeader.Host] = HostName;
                     client.Headers[HttpRequestHeader.ContentType] = EncodingType;
                     client.Headers[HttpRequestHeader.UserAgent] = UA;
-                    string s1 = client.UploadString(GlobalURI, postString);
+                    client.UploadString(GlobalURI, postString);
                     // Do not display response from keep alive.
                 }
             }
