@@ -66,7 +66,7 @@ namespace Communication
         public String Login()
         {
             String output = "Not Able To Connect To Server";
-            bool flag = false;
+            bool loggedIn = false;
             String data = String.Format("auth_user={0}&auth_pass={1}&accept=Login+%3E%3E", Uri.EscapeDataString(Username ?? ""), Uri.EscapeDataString(Passwd ?? ""));
             try
             {
@@ -81,34 +81,34 @@ namespace Communication
                     // sign-in, including an unexpected page.
                     if (!output.Contains("failed"))
                     {
-                        flag = true;
+                        loggedIn = true;
                     }
                     else
                     {
-                        flag = false;
+                        loggedIn = false;
                     }
                 }
             }
             catch (WebException)
             {
-                flag = false;
+                loggedIn = false;
                 throw;
             }
             catch (ArgumentNullException)
             {
-                flag =false;
+                loggedIn =false;
                 throw;
             }
             catch (Exception)
             {
-                flag =false;
+                loggedIn =false;
                 throw;
             }
             finally
             {
                 // Runs even when the request threw and the exception is rethrown, so a failed or
                 // unreachable sign-in always stops any running keep-alive.
-                if (flag)
+                if (loggedIn)
                 {
                     KeepAliveInit();
                 }
